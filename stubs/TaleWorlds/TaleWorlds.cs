@@ -1,7 +1,10 @@
 // A plain stand-in for the game that loads the module: the API it calls and the game's part around it.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
 using TaleWorlds.CampaignSystem.GameMenus;
 
 namespace TaleWorlds.MountAndBlade
@@ -10,6 +13,15 @@ namespace TaleWorlds.MountAndBlade
     {
         protected internal virtual void OnSubModuleLoad()
         {
+        }
+
+        public static void LoadModule(string folder)
+        {
+            foreach (XElement subModule in XDocument.Load(Path.Combine(folder, "SubModule.xml")).Descendants("SubModule"))
+            {
+                Type type = Assembly.LoadFrom(Path.Combine(folder, subModule.Element("DLLName").Attribute("value").Value)).GetType(subModule.Element("SubModuleClassType").Attribute("value").Value);
+                ((MBSubModuleBase)Activator.CreateInstance(type)).OnSubModuleLoad();
+            }
         }
     }
 }
