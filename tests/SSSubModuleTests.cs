@@ -13,9 +13,7 @@ public class SSSubModuleTests
 
     static SSSubModuleTests()
     {
-        PlayerEncounter.BattleSceneScores["plains_01"] = 9;
-        PlayerEncounter.BattleSceneScores["forest_02"] = 4;
-        PlayerEncounter.BattleSceneScores["steppe_03"] = 6;
+        PlayerEncounter.BattleSceneScores = new Dictionary<string, int> { ["plains_01"] = 9, ["forest_02"] = 4, ["steppe_03"] = 6 };
         MBSubModuleBase.LoadModule(AppContext.BaseDirectory);
         new EncounterGameMenuBehavior().OnSessionLaunched(Starter);
     }
@@ -34,7 +32,7 @@ public class SSSubModuleTests
     [Fact]
     public void SelectSceneListsScenesBestFirst()
     {
-        MultiSelectionInquiryData inquiry = SelectScene();
+        var inquiry = SelectScene();
         Assert.Equal("Select scene", inquiry.Title);
         Assert.Equal(new[] { "plains_01 9", "steppe_03 6", "forest_02 4" }, inquiry.Elements.Select(element => element.Title));
     }
@@ -42,7 +40,7 @@ public class SSSubModuleTests
     [Fact]
     public void OkPicksTheNextBattleOnly()
     {
-        MultiSelectionInquiryData inquiry = SelectScene();
+        var inquiry = SelectScene();
         inquiry.Ok(inquiry.Elements.GetRange(2, 1));
         Assert.Equal("forest_02", Battle());
         Assert.Equal("plains_01", Battle());
@@ -51,7 +49,7 @@ public class SSSubModuleTests
     [Fact]
     public void CancelDropsAnEarlierPick()
     {
-        MultiSelectionInquiryData inquiry = SelectScene();
+        var inquiry = SelectScene();
         inquiry.Ok(inquiry.Elements.GetRange(2, 1));
         SelectScene().Cancel(new List<InquiryElement>());
         Assert.Equal("plains_01", Battle());
