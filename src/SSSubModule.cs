@@ -55,8 +55,8 @@ namespace SceneSelection
             MultiSelectionInquiryData data = new MultiSelectionInquiryData("Select scene", "Please select a scene", inquiryElements, true, 1, "Ok", "Cancel", (List<InquiryElement> scene) =>
             {
                 // Only scene[0] is read; the inquiry is built with a maximum of one selectable
-                // element.
-                selectedScene = ((SingleplayerBattleSceneData)scene[0].Identifier).SceneID;
+                // element, and Ok with none ticked leaves no pick.
+                selectedScene = scene.Count > 0 ? ((SingleplayerBattleSceneData)scene[0].Identifier).SceneID : null;
                 InformationManager.HideInquiry();
             }, (List<InquiryElement> scene) => 
             { 

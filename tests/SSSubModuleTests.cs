@@ -44,6 +44,8 @@ public class SSSubModuleTests
         inquiry.Ok(inquiry.Elements.GetRange(2, 1));
         Assert.Equal("forest_02", Battle());
         Assert.Equal("plains_01", Battle());
+        SelectScene().Ok(new List<InquiryElement>());
+        Assert.Equal("plains_01", Battle());
     }
 
     [Fact]
