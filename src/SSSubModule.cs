@@ -55,7 +55,7 @@ namespace SceneSelection
             MultiSelectionInquiryData data = new MultiSelectionInquiryData("Select scene", "Please select a scene", inquiryElements, true, 1, "Ok", "Cancel", (List<InquiryElement> scene) =>
             {
                 // Only scene[0] is read; the inquiry is built with a maximum of one selectable
-                // element, and Ok with none ticked leaves no pick.
+                // element.
                 selectedScene = scene.Count > 0 ? ((SingleplayerBattleSceneData)scene[0].Identifier).SceneID : null;
                 InformationManager.HideInquiry();
             }, (List<InquiryElement> scene) => 
